@@ -7,7 +7,7 @@ public class TimeZoneManager
     private static MySql.Data.MySqlClient.MySqlConnection conn = new MySql.Data.MySqlClient.MySqlConnection();
     private static MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand();
     [System.STAThread()]
-    public static void main()
+    public static void Main()
     {
         System.Console.WriteLine("s,i,d,u of time_zone_id,name in time_zone_name");
         opt = System.Console.ReadLine();
