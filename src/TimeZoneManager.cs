@@ -63,10 +63,9 @@ public class TimeZoneManager
         MySql.Data.MySqlClient.MySqlDataReader obj;
         string msg = "";
         open_conn();
-        // MySQL reads LIMIT a,b as offset a then b rows, so l2-1 is a row count, not an end row:
-        // (1680,1750) skips 1679 rows and returns up to 1749. checked throws OverflowException
-        // when l1 or l2 is int.MinValue.
-        cmd.CommandText = "select name,time_zone_id from time_zone_name limit " + checked(l1 - 1).ToString() + "," + checked(l2 - 1).ToString();
+        // LIMIT a,b reads as offset a then b rows, so rows l1 to l2 take l2-l1+1 rows: (1680,1750)
+        // skips 1679 rows and returns up to 71. checked throws OverflowException when these overflow.
+        cmd.CommandText = "select name,time_zone_id from time_zone_name limit " + checked(l1 - 1).ToString() + "," + checked(l2 - l1 + 1).ToString();
         obj = cmd.ExecuteReader();
         while (obj.Read())
             msg = Microsoft.VisualBasic.CompilerServices.Conversions.ToString(Microsoft.VisualBasic.CompilerServices.Operators.ConcatenateObject(msg, Microsoft.VisualBasic.CompilerServices.Operators.ConcatenateObject(Microsoft.VisualBasic.CompilerServices.Operators.ConcatenateObject(obj[0], obj[1]), System.Convert.ToChar('\n'))));

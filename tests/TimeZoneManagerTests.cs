@@ -38,19 +38,19 @@ public class TimeZoneManagerTests : IDisposable
     }
 
     [Fact]
-    public void SelectListsRowCountFromFirstRowAsNameThenId()
+    public void SelectListsRowsFromFirstToLastAsNameThenId()
     {
-        string expected = Query("select concat(name, time_zone_id) from time_zone_name limit 1, 3");
+        string expected = Query("select concat(name, time_zone_id) from time_zone_name limit 2, 3");
         Assert.Equal(3, expected.Split('\n').Length - 1);
-        Assert.Equal(Prompt + expected, Run("s", "2", "4"));
+        Assert.Equal(Prompt + expected, Run("s", "3", "5"));
     }
 
     [Fact]
-    public void InsertAddsRowAndShowsItInWindow()
+    public void InsertAddsRowAndShowsWindow()
     {
         string output = Run("i", "990001", "Test/Inserted");
         Assert.Equal("Test/Inserted\n", Query("select name from time_zone_name where time_zone_id = @id"));
-        Assert.Contains("\nTest/Inserted990001\n", output);
+        Assert.Equal(Prompt + Query("select concat(name, time_zone_id) from time_zone_name limit 1679, 71"), output);
     }
 
     [Fact]
