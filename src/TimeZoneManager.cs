@@ -51,7 +51,7 @@ public class TimeZoneManager
     {
         // The connection string is set only on first use; later calls reuse the same static
         // connection and command.
-        if (Microsoft.VisualBasic.Strings.Len(conn.ConnectionString.ToString()) == 0) 
+        if (Microsoft.VisualBasic.Strings.Len(conn.ConnectionString) == 0) 
             conn.ConnectionString = "server=127.0.0.1;user id=root;password=;database=mysql;charset=tis620;";
         cmd.Connection = conn;
         // Open throws if the connection is already open; each operation closes it, except when an
@@ -68,7 +68,7 @@ public class TimeZoneManager
         cmd.CommandText = "select name,time_zone_id from time_zone_name limit " + checked(l1 - 1).ToString() + "," + checked(l2 - l1 + 1).ToString();
         obj = cmd.ExecuteReader();
         while (obj.Read())
-            msg = Microsoft.VisualBasic.CompilerServices.Conversions.ToString(Microsoft.VisualBasic.CompilerServices.Operators.ConcatenateObject(msg, Microsoft.VisualBasic.CompilerServices.Operators.ConcatenateObject(Microsoft.VisualBasic.CompilerServices.Operators.ConcatenateObject(obj[0], obj[1]), System.Convert.ToChar('\n'))));
+            msg = Microsoft.VisualBasic.CompilerServices.Conversions.ToString(Microsoft.VisualBasic.CompilerServices.Operators.ConcatenateObject(msg, Microsoft.VisualBasic.CompilerServices.Operators.ConcatenateObject(Microsoft.VisualBasic.CompilerServices.Operators.ConcatenateObject(obj[0], obj[1]), '\n')));
         conn.Close();
         return msg;
     }
