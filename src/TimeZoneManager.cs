@@ -60,15 +60,15 @@ public class TimeZoneManager
     }
     public static string select_zone(int l1, int l2)
     {
-        MySql.Data.MySqlClient.MySqlDataReader obj;
+        MySql.Data.MySqlClient.MySqlDataReader reader;
         string msg = "";
         open_conn();
         // LIMIT a,b reads as offset a then b rows, so rows l1 to l2 take l2-l1+1 rows: (1680,1750)
         // skips 1679 rows and returns up to 71. checked throws OverflowException when these overflow.
         cmd.CommandText = "select name,time_zone_id from time_zone_name limit " + checked(l1 - 1).ToString() + "," + checked(l2 - l1 + 1).ToString();
-        obj = cmd.ExecuteReader();
-        while (obj.Read())
-            msg = Microsoft.VisualBasic.CompilerServices.Conversions.ToString(Microsoft.VisualBasic.CompilerServices.Operators.ConcatenateObject(msg, Microsoft.VisualBasic.CompilerServices.Operators.ConcatenateObject(Microsoft.VisualBasic.CompilerServices.Operators.ConcatenateObject(obj[0], obj[1]), '\n')));
+        reader = cmd.ExecuteReader();
+        while (reader.Read())
+            msg = Microsoft.VisualBasic.CompilerServices.Conversions.ToString(Microsoft.VisualBasic.CompilerServices.Operators.ConcatenateObject(msg, Microsoft.VisualBasic.CompilerServices.Operators.ConcatenateObject(Microsoft.VisualBasic.CompilerServices.Operators.ConcatenateObject(reader[0], reader[1]), '\n')));
         conn.Close();
         return msg;
     }
